@@ -1,3 +1,8 @@
+// The model's assembly attributes: EF4 maps EntityObject classes only in an assembly marked with
+// EdmSchema, and the relationship it finds here is the one the navigation properties name.
+[assembly: System.Data.Objects.DataClasses.EdmSchema]
+[assembly: System.Data.Objects.DataClasses.EdmRelationship("EFDemoModel", "FK_PersonAddress", "Person", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(EFDemo.Person), "Address", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(EFDemo.Address))]
+
 namespace EFDemo
 {
     using System.Data.EntityClient;

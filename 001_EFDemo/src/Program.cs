@@ -18,16 +18,17 @@ namespace EFDemo
 
                 foreach (var person in people)
                 {
-                    // DeleteObject only marks the person as Deleted in the state manager; the row
-                    // stays in the database until SaveChanges, so the name and addresses can still
-                    // be read below.
-                    context.DeleteObject(person);
                     Console.WriteLine(person.FirstName + " " + person.LastName);
 
                     foreach (var address in person.Address)
                     {
                         Console.WriteLine("\t" + address.Street);
                     }
+
+                    // DeleteObject only marks the person as Deleted in the state manager; the row
+                    // stays in the database until SaveChanges. Relationship fix-up empties
+                    // person.Address at once, so the addresses are read above, before this call.
+                    context.DeleteObject(person);
                 }
 
                 // All marked deletions are sent in one call; it throws if the database refuses
