@@ -178,7 +178,7 @@ namespace EF4Npgsql
                 {
                     _aliases[input.VariableName] = sort.Input.VariableName;
                     input = sort.Input;
-                    order = OrderBy(sort);
+                    order = " ORDER BY " + string.Join(", ", sort.SortOrder.Select(k => Scalar(k.Expression) + (k.Ascending ? " ASC" : " DESC")));
                 }
                 var projection = (DbNewInstanceExpression)project.Projection;
                 var columns = ((RowType)projection.ResultType.EdmType).Properties;
@@ -189,15 +189,6 @@ namespace EF4Npgsql
             if (filter != null)
             {
                 return "SELECT * FROM " + Source(filter.Input) + " WHERE " + Scalar(filter.Predicate);
-            }
-            var sorted = expression as DbSortExpression;
-            if (sorted != null)
-            {
-                return "SELECT * FROM " + Source(sorted.Input) + OrderBy(sorted);
-            }
-            if (expression is DbScanExpression)
-            {
-                return "SELECT * FROM " + Table(expression);
             }
             throw new NotSupportedException(expression.ExpressionKind.ToString());
         }
@@ -215,11 +206,6 @@ namespace EF4Npgsql
                 return Source(join.Left) + " LEFT OUTER JOIN " + Source(join.Right) + " ON " + Scalar(join.JoinCondition);
             }
             return "(" + Relational(binding.Expression) + ") AS " + Quote(binding.VariableName);
-        }
-
-        private string OrderBy(DbSortExpression sort)
-        {
-            return " ORDER BY " + string.Join(", ", sort.SortOrder.Select(k => Scalar(k.Expression) + (k.Ascending ? " ASC" : " DESC")));
         }
 
         private string Scalar(DbExpression expression)
