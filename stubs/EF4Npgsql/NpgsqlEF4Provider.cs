@@ -37,11 +37,6 @@ namespace EF4Npgsql
             return new NpgsqlConnection();
         }
 
-        public override DbCommand CreateCommand()
-        {
-            return new NpgsqlCommand();
-        }
-
         public object GetService(Type serviceType)
         {
             return serviceType == typeof(DbProviderServices) ? NpgsqlEF4Services.Instance : null;
@@ -86,11 +81,6 @@ namespace EF4Npgsql
             "<Precision DefaultValue='6' Constant='true'/></FacetDescriptions></Type>" +
             "</Types><Functions/></ProviderManifest>";
 
-        private static readonly Dictionary<PrimitiveTypeKind, string> StoreTypeNames = new Dictionary<PrimitiveTypeKind, string>
-        {
-            { PrimitiveTypeKind.Int32, "int4" }, { PrimitiveTypeKind.String, "varchar" }, { PrimitiveTypeKind.DateTime, "timestamp" },
-        };
-
         public NpgsqlEF4Manifest()
             : base(XmlReader.Create(new StringReader(Xml)))
         {
@@ -103,8 +93,9 @@ namespace EF4Npgsql
 
         public override TypeUsage GetStoreType(TypeUsage edmType)
         {
-            var name = StoreTypeNames[((PrimitiveType)edmType.EdmType).PrimitiveTypeKind];
-            return TypeUsage.CreateDefaultTypeUsage(GetStoreTypes().Single(t => t.Name == name));
+            // The manifest holds one store type for each kind the models use.
+            var kind = ((PrimitiveType)edmType.EdmType).PrimitiveTypeKind;
+            return TypeUsage.CreateDefaultTypeUsage(GetStoreTypes().Single(t => t.PrimitiveTypeKind == kind));
         }
 
         protected override XmlReader GetDbInformation(string informationType)
