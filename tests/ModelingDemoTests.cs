@@ -76,6 +76,7 @@ public class ModelingDemoTests
         ann.Addresses.Add(oak);
         Assert.Single(ann.Addresses);
         ann.Addresses.Clear();
+        Assert.Null(oak.Person);
         Assert.False(ann.Addresses.Remove(oak));
         Assert.Null(oak.Person);
     }

@@ -48,9 +48,12 @@ namespace ModelingDemo
 
         public void Clear()
         {
-            // Only empties local storage; back-references on the removed items are left as they
-            // were.
-            _items.Clear();
+            // Removes each item through Remove, so each back-reference is cleared too; a copy of the
+            // keys is walked, as clearing a back-reference calls Remove on this collection again.
+            foreach (var item in new List<TTo>(_items.Keys))
+            {
+                Remove(item);
+            }
         }
 
         public bool Contains(TTo item)
