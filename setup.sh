@@ -13,6 +13,8 @@ if [ -n "$missing" ]; then
     DEBIAN_FRONTEND=noninteractive apt-get install -y $missing
 fi
 
+# A machine restored from an image can keep the socket lock of a server that is no longer running.
+service postgresql status >/dev/null || rm -f /var/run/postgresql/.s.PGSQL.*.lock
 service postgresql start
 as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qtAc "$1"; }
 [ "$(as_postgres "SELECT 1 FROM pg_roles WHERE rolname = 'backend'")" = 1 ] ||
